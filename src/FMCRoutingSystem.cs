@@ -107,8 +107,11 @@ using UnityEngine.Serialization;
 
                 foreach (var discont in discontinuityWaypoints)
                 {
-                    // This throws if a discontinuity has never been bound to a reader, meaning it
-                    // was never shown on screen.
+                    // A discontinuity never shown on screen has no reader, so it is skipped.
+                    if (discont.GetLinkedReader() == null)
+                    {
+                        continue;
+                    }
                     if (discont.GetLinkedReader().ButtonLRSide == id)
                     {
                         return discont;
@@ -393,7 +396,7 @@ using UnityEngine.Serialization;
                     // offset, so the page reopens at its top.
                     if (scroller != 0)
                     {
-                        ScrollWaypoints(0);
+                        scroller = 0;
                         UpdateWaypoints();
                     }
                 }
@@ -512,17 +515,23 @@ using UnityEngine.Serialization;
                         
                         var wpName = keypadText.ToUpper();
                         var wpType = FlightplanWaypoint.GetFirstWaypointTypeForString(wpName);
-                        // The new waypoint is built but never inserted into the route.
                         FlightplanWaypoint target = new FlightplanWaypoint(wpName, wpType);
 
                         Debug.Log($"Created new waypoint: NAME [{wpName}] / TYPE [{wpType}].");
 
                         Debug.Log($"Ready to insert new waypoint: {wpName}");
+
+                        // It goes just before the discontinuity, which stays below it.
+                        GlobalFlightData.Instance.GetFlightplanProfile().GetRoute().InsertWaypoint(target, wp);
+                        FMCScreenRenderer.Instance.SetKeypad("");
+                        UpdateWaypoints();
                     }
                     else if (FMCDeletionSystem.GetAwaitingDeletion())
                     {
                         // This part implies keypad has no content and we are awaiting deletion.
-                        FMCScreenRenderer.Instance.SetKeypad("WAYPOINT DELETION COMING SOON.");
+                        DeleteDiscontinuity(wp);
+                        FMCDeletionSystem.SetAwaitingDeletion(false);
+                        UpdateWaypoints();
                     }
                     else
                     {

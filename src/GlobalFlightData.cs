@@ -1,3 +1,4 @@
+using System.Linq;
 using Code.AMFMC_Code.Flight_Plan;
 using TMPro;
 using UnityEngine;
@@ -39,6 +40,7 @@ public class GlobalFlightData : MonoBehaviour
 
 	public string GetFlightPlanSheetString()
 	{
-		return $"";
+		var waypoints = GetFlightplanProfile().GetRoute().GetCompleteRouteWaypoints();
+		return string.Join("\n", waypoints.Select(wp => $"{wp.GetWaypointDisplayName()}\t{wp.GetConstraintString()}"));
 	}
 }
