@@ -52,6 +52,8 @@ namespace UnityEngine
     /// </summary>
     public struct Quaternion
     {
+        private const float ToDegrees = 180f / MathF.PI;
+
         public float x;
         public float y;
         public float z;
@@ -72,18 +74,17 @@ namespace UnityEngine
 
         private static Quaternion Axis(float ax, float ay, float az, float degrees)
         {
-            float half = degrees * MathF.PI / 360f;
+            float half = degrees / ToDegrees / 2f;
             float sin = MathF.Sin(half);
             return new Quaternion(ax * sin, ay * sin, az * sin, MathF.Cos(half));
         }
 
         internal Vector3 ToEulerAngles()
         {
-            float toDegrees = 180f / MathF.PI;
             float pitch = MathF.Asin(Math.Clamp(-2f * (y * z - w * x), -1f, 1f));
             float yaw = MathF.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
             float roll = MathF.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-            return new Vector3(pitch * toDegrees, yaw * toDegrees, roll * toDegrees);
+            return new Vector3(pitch * ToDegrees, yaw * ToDegrees, roll * ToDegrees);
         }
 
         /// <summary>
@@ -92,8 +93,7 @@ namespace UnityEngine
         public static Quaternion LookRotation(Vector3 forward)
         {
             float length = MathF.Sqrt(forward.x * forward.x + forward.y * forward.y + forward.z * forward.z);
-            float toDegrees = 180f / MathF.PI;
-            return Euler(new Vector3(MathF.Asin(-forward.y / length) * toDegrees, MathF.Atan2(forward.x, forward.z) * toDegrees, 0f));
+            return Euler(new Vector3(MathF.Asin(-forward.y / length) * ToDegrees, MathF.Atan2(forward.x, forward.z) * ToDegrees, 0f));
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
