@@ -178,8 +178,8 @@ using UnityEngine.Serialization;
 
         /// <summary>
         /// Returns the first route waypoint whose linked reader sits on the given line-key side.
-        /// Waypoints never drawn have no reader and are skipped. A reader that scrolled off can
-        /// still be linked to an older waypoint, so route order decides which one wins.
+        /// Waypoints never drawn have no reader and are skipped. A redrawn reader is linked to its
+        /// new waypoint only, so a waypoint that scrolled off is not returned.
         /// </summary>
         public static FlightplanWaypoint TryGetFlightplanWaypointFromLrid(FmclrButton.FmclrSide id)
         {
@@ -326,6 +326,7 @@ using UnityEngine.Serialization;
             route.GetDepartureProcedureData().SetWaypoints(args.GetDepartureWaypoints());
             route.GetEnrouteData().SetEnrouteWaypoints(args.GetEnrouteWaypoints());
             route.GetArrivalProcedureData().SetWaypoints(args.GetArrivalWaypoints());
+            route.GetApproachProcedureData().SetWaypoints(args.GetApproachWaypoints());
         }
 
         private void CreateFakeConstraintsForWaypoints(params FlightplanWaypoint[] points)
@@ -625,7 +626,7 @@ using UnityEngine.Serialization;
                 wp.SetFMCReader(waypointReadersToBeBuilt[i]);
                 // Each displayed line is locked to this system so others cannot overwrite it while
                 // the page is shown.
-                wp.GetLinkedReader().LockReader(this);
+                LockReader(wp.GetLinkedReader());
                 
                 if (wp.IsDiscontinuity())
                 {

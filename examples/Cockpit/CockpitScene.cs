@@ -16,6 +16,7 @@ public class CockpitScene
     public readonly FMCRoutingSystem Routing = new FMCRoutingSystem();
     public readonly Camera ViewCamera = new Camera();
     public readonly Transform[] Anchors = new Transform[10];
+    public readonly AircraftViews Views = new AircraftViews();
     public readonly TextMeshProUGUI Sheet = new TextMeshProUGUI();
 
     private readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
@@ -40,16 +41,15 @@ public class CockpitScene
         }
         Keys[FmclrButton.FmclrSide.R2] = new FmclrButton { fMclrSide = FmclrButton.FmclrSide.R2 };
 
-        var views = new AircraftViews();
         string[] anchorFields = { "_cockpitViewTrans", "_FcuCameraTrans", "_FmcCameraTrans", "_EngineLeftViewTransform", "_EngineRightViewTransform", "_WingForwardLeftCameraPos", "_WingAftLeftCameraPos", "_externalLookAt1", "_landingGearFwd", "_landingGearAft" };
         for (int i = 0; i < Anchors.Length; i++)
         {
             Anchors[i] = new Transform { position = new Vector3(i + 1, i % 3, 2 * i - 9), localEulerAngles = new Vector3(10f, 20f * (i + 1), 0f) };
-            Fill(views, anchorFields[i], Anchors[i]);
+            Fill(Views, anchorFields[i], Anchors[i]);
         }
-        Fill(views, "_cam", ViewCamera);
+        Fill(Views, "_cam", ViewCamera);
 
-        _behaviours.AddRange(new MonoBehaviour[] { Keys[FmclrButton.FmclrSide.R2], new FMCInputManager(), new FMCDeletionSystem(), new FMCInitializerSystem(), Routing, views, Sheet });
+        _behaviours.AddRange(new MonoBehaviour[] { Keys[FmclrButton.FmclrSide.R2], new FMCInputManager(), new FMCDeletionSystem(), new FMCInitializerSystem(), Routing, Views, Sheet });
         Send("Awake");
         Send("Start");
     }

@@ -81,6 +81,7 @@ public class CockpitTests : IDisposable
         Assert.True(MathF.Abs(first.position.z - _scene.ViewCamera.transform.position.z) < gap);
 
         _scene.Frame(KeyCode.M);
+        Assert.Same(_scene.Anchors[1], _scene.Views.GetActiveViewTransform());
         AssertCameraSettlesAt(_scene.Anchors[1]);
         _scene.Frame(KeyCode.N);
         _scene.Frame(KeyCode.N);
@@ -114,7 +115,7 @@ public class CockpitTests : IDisposable
         Enter("LFPG/EGLL", Side.R1);
         Click(Side.R2);
 
-        Assert.Equal(new[] { "LFPG", "SID1", "SID2", "SID3", "ENROUTE1", "ENROUTE2", "ENROUTE3", "STAR1", "STAR2", "STAR3", "EGLL" }, RouteNames());
+        Assert.Equal(new[] { "LFPG", "SID1", "SID2", "SID3", "ENROUTE1", "ENROUTE2", "ENROUTE3", "STAR1", "STAR2", "STAR3", "APP1", "APP2", "APP3", "IAF", "EGLL" }, RouteNames());
         foreach (var wp in Route().GetCompleteRouteWaypoints())
         {
             if (!wp.GetWaypointRealName().StartsWith("ENROUTE"))
@@ -152,13 +153,13 @@ public class CockpitTests : IDisposable
     {
         SampleRouteOnFPln();
 
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < 10; i++)
         {
             _scene.Frame(KeyCode.DownArrow);
         }
-        Assert.StartsWith("ENROUTE2\t", Line(0));
-        Assert.StartsWith("STAR3\t", Line(4));
-        for (int i = 0; i < 7; i++)
+        Assert.StartsWith("STAR3\t", Line(0));
+        Assert.StartsWith("IAF\t", Line(4));
+        for (int i = 0; i < 10; i++)
         {
             _scene.Frame(KeyCode.UpArrow);
         }
@@ -177,6 +178,9 @@ public class CockpitTests : IDisposable
         SampleRouteOnFPln();
         _scene.Frame(KeyCode.DownArrow);
 
+        Click(Side.L1);
+        Assert.Equal("SID1", PageTitle());
+        Page(Category.F_PLN);
         Click(Side.L2);
         Assert.Equal(Category.DATA, FMCController.Instance.GetCurrentPage().GetFMCPageCategory());
         Assert.Equal("SID2", PageTitle());
@@ -217,6 +221,7 @@ public class CockpitTests : IDisposable
         SampleRouteOnFPln();
         var top = _scene.Readers[0];
         Assert.Same(_scene.Routing, top.GetReaderLockAuthor());
+        Assert.False(top.TryUnlockReader());
 
         bool written = false;
         Action<FmclrButton.FmcFunc, FMCProcessedInformation> listener = (channel, info) => written = true;

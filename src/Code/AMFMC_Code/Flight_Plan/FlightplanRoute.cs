@@ -3,7 +3,7 @@ using System.Linq;
 namespace Code.AMFMC_Code.Flight_Plan
 {
     /// <summary>
-    /// The route from origin through SID, enroute and STAR to destination.
+    /// The route from origin through SID, enroute, STAR and approach to destination.
     /// </summary>
     public class FlightplanRoute
     {
@@ -11,6 +11,7 @@ namespace Code.AMFMC_Code.Flight_Plan
         private FlightplanWaypointData _departureProcedureData = new FlightplanWaypointData(FlightplanSection.SID);
         private FlightplanEnrouteData _enrouteData = new FlightplanEnrouteData();
         private FlightplanWaypointData _arrivalProcedureData = new FlightplanWaypointData(FlightplanSection.STAR);
+        private FlightplanWaypointData _approachProcedureData = new FlightplanWaypointData(FlightplanSection.Approach);
         private FlightplanAirportData _destinationData = new FlightplanAirportData(FlightplanSection.Destination);
 
         public FlightplanAirportData GetOriginData() => _originData;
@@ -21,11 +22,13 @@ namespace Code.AMFMC_Code.Flight_Plan
 
         public FlightplanWaypointData GetArrivalProcedureData() => _arrivalProcedureData;
 
+        public FlightplanWaypointData GetApproachProcedureData() => _approachProcedureData;
+
         public FlightplanAirportData GetDestinationData() => _destinationData;
 
         private IFlightplanData[] GetSections()
         {
-            return new IFlightplanData[] { _originData, _departureProcedureData, _enrouteData, _arrivalProcedureData, _destinationData };
+            return new IFlightplanData[] { _originData, _departureProcedureData, _enrouteData, _arrivalProcedureData, _approachProcedureData, _destinationData };
         }
 
         public FlightplanWaypoint[] GetCompleteRouteWaypoints()

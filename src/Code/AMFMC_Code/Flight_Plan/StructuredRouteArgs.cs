@@ -30,6 +30,8 @@ namespace Code.AMFMC_Code.Flight_Plan
 
         public FlightplanWaypoint[] GetArrivalWaypoints() => _arrivalWaypoints;
 
+        public FlightplanWaypoint[] GetApproachWaypoints() => _approachWaypoints;
+
         public FlightplanAirport GetDestination() => _destination;
     }
 }

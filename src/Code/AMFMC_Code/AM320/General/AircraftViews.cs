@@ -70,7 +70,7 @@ namespace Code.AMFMC_Code.AM320.General
             }
         }
 
-        public Transform GetActiveViewTransform() => _activeViewTransform;
+        public Transform GetActiveViewTransform() => GetActiveTransform();
 
         public Transform GetCockpitViewTransform() => _cockpitViewTrans;
 
