@@ -34,11 +34,10 @@ using UnityEngine.Serialization;
         /// </summary>
         public static bool OnAppropriatePage()
         {
-            bool onSidOrStarOrAppPage = FMCController.Instance.GetCurrentPage().GetFMCPageCategory() ==
+            bool onF_PLNPage = FMCController.Instance.GetCurrentPage().GetFMCPageCategory() ==
                                         FMCPage.FMCPageCategory.F_PLN;
             bool onFirstF_PLNPage = FMCScreenRenderer.GetPageNumber() == 1;
-            bool onAppropriatePage = onSidOrStarOrAppPage && onFirstF_PLNPage;
-            return onAppropriatePage;
+            return onF_PLNPage && onFirstF_PLNPage;
         }
 
         public static bool AppropriateInputFlow()
@@ -342,13 +341,13 @@ using UnityEngine.Serialization;
                 // Int Range excludes its maximum, so this gives 220 to 250 and 5000 to 15000.
                 // Integer division then rounds down to steps of 5 and 50. For example, 237 becomes
                 // 235 and 12345 becomes 12300.
-                var random = UnityEngine.Random.Range(220, 251);
+                var randSpeed = UnityEngine.Random.Range(220, 251);
                 var randAlt = UnityEngine.Random.Range(5000, 15001);
 
-                random = 5 * (random / 5);
+                randSpeed = 5 * (randSpeed / 5);
                 randAlt = 50 * (randAlt / 50);
 
-                wp.SetConstraints(random, randAlt);
+                wp.SetConstraints(randSpeed, randAlt);
             }
             
             Debug.Log($"Generated constraints for {points.Length} waypoints.");
@@ -615,13 +614,12 @@ using UnityEngine.Serialization;
             var waypointReadersToBeBuilt = GetAppropriateWaypointReaders();
             for (int i = 0; i <= waypointReadersToBeBuilt.Length - 1; i++)
             {
-                // i0 is the route index for screen line i. Lines beyond the end of the route are
-                // skipped here and blanked by the pass below.
-                var i0 = i + scroller;
+                // Lines beyond the end of the route are skipped here and blanked by the pass below.
+                var routeIndex = i + scroller;
                 
-                if(i0 > wpList.Length - 1) continue;
+                if(routeIndex > wpList.Length - 1) continue;
                 
-                FlightplanWaypoint wp = wpList[i0];
+                FlightplanWaypoint wp = wpList[routeIndex];
                 
                 wp.SetFMCReader(waypointReadersToBeBuilt[i]);
                 // Each displayed line is locked to this system so others cannot overwrite it while
@@ -635,14 +633,14 @@ using UnityEngine.Serialization;
                 else
                 {
                     // Set time.
-                    var rand2 = UnityEngine.Random.Range(30, 60);
+                    var randTime = UnityEngine.Random.Range(30, 60);
                     
                     // Set subtext by merging lines of data.
                     string fullTxt = String.Concat(
                         new[]
                         {
                            $"{wp.GetWaypointRealName()}",
-                           String.Format("\t   00{0}z \t      ", rand2),
+                           String.Format("\t   00{0}z \t      ", randTime),
                            wp.GetConstraintString()
                         });
                 
@@ -804,10 +802,10 @@ using UnityEngine.Serialization;
         /// </summary>
         public bool RequestUnlockReader(FMCScreenUIElement reader)
         {
-            bool onAppropriatePage = FMCController.Instance.GetCurrentPage().GetFMCPageCategory() ==
+            bool onF_PLNPage = FMCController.Instance.GetCurrentPage().GetFMCPageCategory() ==
                                         FMCPage.FMCPageCategory.F_PLN;
             bool onFirstF_PLNPage = FMCScreenRenderer.GetPageNumber() == 1;
-            bool appropriatePage = !(onAppropriatePage && onFirstF_PLNPage);
+            bool appropriatePage = !(onF_PLNPage && onFirstF_PLNPage);
             var result = appropriatePage || !_slaveReaders.Contains(reader);
             
             if (_slaveReaders.Contains(reader))
