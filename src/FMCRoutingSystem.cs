@@ -47,9 +47,7 @@ using UnityEngine.Serialization;
         
         public static bool AppropriateContext()
         {
-            var onAppropriatePage = OnAppropriatePage();
-            var appropriateInputFlow = AppropriateInputFlow();
-            return onAppropriatePage && appropriateInputFlow;
+            return OnAppropriatePage() && AppropriateInputFlow();
         }
         
         private FMCScreenUIElement TopReader()
@@ -192,11 +190,11 @@ using UnityEngine.Serialization;
                 }
                 if (wp.GetLinkedReader().ButtonLRSide == id)
                 {
-                    Debug.Log($"Retrieved waypoint from ({id.ToString()}): {wp.GetWaypointRealName()}");
+                    Debug.Log($"Retrieved waypoint from ({id}): {wp.GetWaypointRealName()}");
                     return wp;
                 }
             }
-            Debug.Log($"Retrieved NULL waypoint from ({id.ToString()})");
+            Debug.Log($"Retrieved NULL waypoint from ({id})");
             return null;
         }
 
@@ -373,7 +371,7 @@ using UnityEngine.Serialization;
                     if (Input.GetKeyDown(KeyCode.DownArrow))
                     {
                         var route = GlobalFlightData.Instance.GetFlightplanProfile().GetRoute();
-                        var bottomReaderSubtext = FMCStringUtility.CleanString(this.BottomReader().GetSubText().ToUpper());
+                        var bottomReaderSubtext = FMCStringUtility.CleanString(BottomReader().GetSubText().ToUpper());
                         // This throws if the route is empty. Scrollable() has already required
                         // more than 6 waypoints, so that cannot happen here.
                         var lastRouteWaypoint = FMCStringUtility.CleanString(route.GetCompleteRouteWaypoints()[route.GetCompleteRouteWaypoints().Length-1].GetWaypointRealName());
@@ -507,8 +505,7 @@ using UnityEngine.Serialization;
                     {
                         // The result is only logged. A name that fails this check still goes on to
                         // build a waypoint.
-                        var val = FlightplanWaypoint.CheckValidRegex(keypadText);
-                        if (!val)
+                        if (!FlightplanWaypoint.CheckValidRegex(keypadText))
                         {
                             Debug.LogError("Incorrect waypoint name (" + keypadText + ")");
                         }
@@ -591,12 +588,10 @@ using UnityEngine.Serialization;
         private void CreateEmptyRoutePage()
         {
             var waypointReadersToBeBuilt = GetAppropriateWaypointReaders();
-            int counter = 1;
             foreach (var tx in waypointReadersToBeBuilt)
             {
                 tx.SetMainText(" ");
                 tx.SetSubText("-----");
-                counter += 1;
             }
 
             FMCScreenRenderer.Instance.ThrowFMCError($"NO F-PLN FOUND.");
@@ -750,7 +745,7 @@ using UnityEngine.Serialization;
         {
             if (reader.ReaderLocked())
             {
-                if (reader.GetReaderLockAuthor() != (IFmcReaderLockAuthor)this)
+                if (reader.GetReaderLockAuthor() != this)
                 {
                     if (!reader.TryUnlockReader())
                     {
@@ -846,7 +841,7 @@ using UnityEngine.Serialization;
 
         public string GetUnlockMessage(FMCScreenUIElement reader)
         {
-            return $"Unlocked reader {reader.ButtonLRSide.ToString()} by {this}";
+            return $"Unlocked reader {reader.ButtonLRSide} by {this}";
         }
 
         public string GetLockMessage(FMCScreenUIElement reader)
