@@ -159,14 +159,14 @@ namespace Code.AMFMC_Code.AM320.General
         {
             // With the defaults at 60 fps this is 2 × 0.0167 × 1.25 ≈ 0.042 of the remaining angle
             // per frame. Quaternion.Lerp clamps the factor to 1, so a long frame just snaps.
-            float        distCovered  = (rotationSpeed * Time.deltaTime) * smoothing;
-            Quaternion   quarternionA = _cam.transform.rotation;
-            Vector3      point        = GetActiveTransform().transform.forward;
+            float        rotationFraction = (rotationSpeed * Time.deltaTime) * smoothing;
+            Quaternion   rotationFrom     = _cam.transform.rotation;
+            Vector3      lookDirection    = GetActiveTransform().forward;
             // Only the anchor's forward is used, so the camera roll comes from world up and not
             // from the anchor's own tilt.
-            Quaternion   quarternionB = Quaternion.LookRotation(point);
+            Quaternion   rotationTo       = Quaternion.LookRotation(lookDirection);
 
-            _cam.transform.rotation = Quaternion.Lerp(quarternionA, quarternionB, distCovered);
+            _cam.transform.rotation = Quaternion.Lerp(rotationFrom, rotationTo, rotationFraction);
         }
 
         Transform GetActiveTransform()
