@@ -47,6 +47,7 @@ public class FMCInitializerSystem : MonoBehaviour
         route.GetDepartureProcedureData().ClearAllData();
         route.GetEnrouteData().ClearAllData();
         route.GetArrivalProcedureData().ClearAllData();
+        route.GetApproachProcedureData().ClearAllData();
         route.GetEnrouteData().SetEnrouteWaypoints(new[] { new FlightplanWaypoint(FlightplanWaypoint.GetDiscontinuityString(), WaypointType.discontinuity) });
         Debug.Log($"FROM/TO set: {airports[0]} to {airports[1]}.");
 

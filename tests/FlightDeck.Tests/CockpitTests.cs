@@ -129,6 +129,9 @@ public class CockpitTests : IDisposable
             Assert.InRange(constraint[1], 5000, 15000);
             Assert.Equal(0, constraint[1] % 50);
         }
+
+        Enter("LFPG/EDDF", Side.R1);
+        Assert.Equal(new[] { "LFPG", Discontinuity, "EDDF" }, RouteNames());
     }
 
     [Fact]
