@@ -797,10 +797,7 @@ using UnityEngine.Serialization;
         /// </summary>
         public bool RequestUnlockReader(FMCScreenUIElement reader)
         {
-            bool onF_PLNPage = FMCController.Instance.GetCurrentPage().GetFMCPageCategory() ==
-                                        FMCPage.FMCPageCategory.F_PLN;
-            bool onFirstF_PLNPage = FMCScreenRenderer.GetPageNumber() == 1;
-            bool appropriatePage = !(onF_PLNPage && onFirstF_PLNPage);
+            bool appropriatePage = !OnAppropriatePage();
             var result = appropriatePage || !_slaveReaders.Contains(reader);
             
             if (_slaveReaders.Contains(reader))
